@@ -38,4 +38,12 @@ public class SceneChanger : MonoBehaviour
         SceneManager.LoadScene("MainMenu");
     }
 
+    /// <summary>
+    /// Stores the difficulty that the menu's control chooses, for the Prototype scene to read.
+    /// </summary>
+    public void setDifficulty(float difficulty)
+    {
+        PlayerPrefs.SetFloat("DifficultySetting", difficulty);
+    }
+
 }
