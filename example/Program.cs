@@ -17,6 +17,7 @@ public class Prototype
     public GameObject[] notes = new GameObject[8], scares = new GameObject[7];
     public Pause pause;
     public ReturnToMainMenu returnToMainMenu;
+    public SceneChanger sceneChanger;
     public Timer timer;
 
     static GameObject hidden()
@@ -68,7 +69,7 @@ public class Prototype
         ai.redScreen3 = overlay.AddComponent<Image>();
         ai.gameover = overlay.AddComponent<AudioSource>();
         ai.gameOverCanvas = hidden();
-        ai.gameOverCanvas.AddComponent<SceneChanger>();
+        p.sceneChanger = new GameObject().AddComponent<SceneChanger>();
 
         new GameObject { tag = "IntenseMusic" };
         new GameObject { tag = "MainAudio" };
@@ -126,7 +127,7 @@ public static class Program
         closeNote(0);
         while (!p.stalker.gameOverCanvas.activeSelf) look("OnBecameVisible", 25);
         Console.WriteLine("game over canvas shown; Retry");
-        p.stalker.gameOverCanvas.GetComponentInChildren<SceneChanger>().retryForest();
+        p.sceneChanger.retryForest();
 
         pages = build();
         for (int i = 0; i < 8; i++)

@@ -5,8 +5,9 @@ public class ReturnToMainMenu : MonoBehaviour
 {
     public void returnToMainMenu()
     {
-        // Restores time so the menu is not loaded frozen after a pause.
+        // Restores time and audio so the menu is not loaded frozen or silent after a pause.
         Time.timeScale = 1;
+        AudioListener.pause = false;
         SceneManager.LoadScene("MainMenu");
     }
 }

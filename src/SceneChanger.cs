@@ -30,11 +30,15 @@ public class SceneChanger : MonoBehaviour
     public void retryForest()
     {
 
+        Time.timeScale = 1;
+        AudioListener.pause = false;
         SceneManager.LoadScene("Prototype");
     }
 
     public void mainMenu()
     {
+        Time.timeScale = 1;
+        AudioListener.pause = false;
         SceneManager.LoadScene("MainMenu");
     }
 

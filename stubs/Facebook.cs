@@ -6,7 +6,7 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
+        public static void LogAppEvent(string logEvent, float? valueToSum, Dictionary<string, object> parameters)
         {
             Console.WriteLine("app event " + logEvent + ": " + string.Join(", ", parameters));
         }

@@ -7,8 +7,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class GameTests
 {
     StringWriter output = new StringWriter();
@@ -36,6 +34,8 @@ public class GameTests
     {
         Assert.Equal("app event fb_mobile_level_achieved: [fb_level, " + difficulty + "], [pages, " + pages + "]", output.ToString().Trim());
     }
+
+    void assertRunning() => Assert.True(Time.timeScale == 1 && !AudioListener.pause);
 
     [Fact]
     public void splashLoadsTheMenuAfterThreeSecondsOfPlay()
@@ -99,6 +99,8 @@ public class GameTests
         p.touch(pages[0]);
         Assert.Equal(new Vector3(25, 0, 7), Assert.Single(GameObject.FindGameObjectsWithTag("Slenderman")).transform.position);
         Assert.False(p.papers.slenderman.activeSelf);
+        p.sceneChanger.mainMenu();
+        assertRunning();
     }
 
     [Fact]
@@ -110,6 +112,8 @@ public class GameTests
         Assert.All(new[] { "IntenseMusic", "MainAudio", "ScaryImages" }, tag => Assert.Null(GameObject.FindWithTag(tag)));
         p.papers.GameComplete();
         assertEventLogged(2, 8);
+        p.sceneChanger.retryForest();
+        assertRunning();
     }
 
     [Fact]
@@ -118,11 +122,11 @@ public class GameTests
         play();
         p.touch(pages[0]);
         p.pause.onPause();
-        Assert.True(Time.timeScale == 1 && !AudioListener.pause);
+        assertRunning();
         p.pause.onPause();
         Assert.True(Time.timeScale == 0 && AudioListener.pause);
         p.returnToMainMenu.returnToMainMenu();
-        Assert.Equal(1, Time.timeScale);
+        assertRunning();
         Assert.Equal("MainMenu", scene);
     }
 
