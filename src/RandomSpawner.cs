@@ -36,7 +36,7 @@ public class RandomSpawner : MonoBehaviour {
             {
                 rand = Random.Range(0, 8);
             }
-            GameObject spawned = (GameObject)Instantiate(objectToSpawn, spawnPoints[rand].transform.position, spawnPoints[rand].transform.rotation);
+            GameObject spawned = Instantiate(objectToSpawn, spawnPoints[rand].transform.position, spawnPoints[rand].transform.rotation);
 
             // Lower difficulty lets the page sound carry further: 40, 30, then 20 units; other
             // values keep the prefab's distance.

@@ -21,7 +21,7 @@ public class SceneChanger : MonoBehaviour
         {
             // Load progress stops at 0.9 until activation, so dividing by 0.9 lets the bar reach
             // full; 0.45 shows as 0.5.
-            float progress = Mathf.Clamp01(sync.progress / 0.9f); ;
+            float progress = Mathf.Clamp01(sync.progress / 0.9f);
             slider.value = progress;
             yield return null;
         }

@@ -35,7 +35,7 @@ public class SlendermanAI : MonoBehaviour {
 
     void Start()
     {
-         slenderman.transform.position = new Vector3(this.transform.position.x, 3.8f, this.transform.position.z); ;
+         slenderman.transform.position = new Vector3(this.transform.position.x, 3.8f, this.transform.position.z);
     }
 
     /// <summary>
