@@ -35,7 +35,6 @@ public class PaperCollect : MonoBehaviour
         if (other.gameObject.tag == "Paper")
         {
             Vector3 position = player.transform.position;
-            Vector3 forward = player.transform.forward;
             Quaternion rotation = player.transform.rotation;
 
             paperSound.Play();
