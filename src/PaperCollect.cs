@@ -24,7 +24,7 @@ public class PaperCollect : MonoBehaviour
     public GameObject page7;
     public GameObject page8;
     public GameObject gameCompleteCanvas;
-    private GameObject Slenderman;
+    private GameObject spawnedSlenderman;
     public AudioSource paperSound;
     public AudioSource gameCompleteMusic;
     private float spawnDistance = 20.0f;
@@ -51,19 +51,19 @@ public class PaperCollect : MonoBehaviour
 
             // The stalker always appears spawnDistance units along world +X from the player, e.g.
             // player at x=5 gives x=25, regardless of facing.
-            Vector3 position2 = new Vector3(position.x + spawnDistance, position.y, position.z);
+            Vector3 spawnPosition = new Vector3(position.x + spawnDistance, position.y, position.z);
 
             // Only one spawned copy is kept: the previous one is destroyed before a new one is
             // made near the player.
-            if (Slenderman == null)
+            if (spawnedSlenderman == null)
             {
-                Slenderman = Instantiate(slenderman, position2, rotation);
+                spawnedSlenderman = Instantiate(slenderman, spawnPosition, rotation);
 
             }
             else
             {
-                Destroy(Slenderman);
-                Slenderman = Instantiate(slenderman, position2, rotation);
+                Destroy(spawnedSlenderman);
+                spawnedSlenderman = Instantiate(slenderman, spawnPosition, rotation);
 
             }
 
