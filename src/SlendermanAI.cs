@@ -18,7 +18,7 @@ public class SlendermanAI : MonoBehaviour {
     public Transform slenderman;
     float spawnDistance = 20f;
     float timeToReachTarget = 35f;
-    float dist1;
+    float distance;
     float count;
 
     private bool visible;
@@ -57,7 +57,7 @@ public class SlendermanAI : MonoBehaviour {
 
     void LateUpdate()
     {
-        dist1 = Vector3.Distance(player.position, slenderman.position);
+        distance = Vector3.Distance(player.position, slenderman.position);
          
          
 
@@ -69,7 +69,7 @@ public class SlendermanAI : MonoBehaviour {
              
             // Paused time (timeScale not 1) freezes the overlay. At +0.01 per frame it fills in
             // 100 frames.
-            if (dist1<=25 && Time.timeScale == 1 )
+            if (distance<=25 && Time.timeScale == 1 )
             {
                 // Only redScreen3's colour is kept; all three overlays get it.
                 alpha = redScreen.color;
@@ -116,7 +116,7 @@ public class SlendermanAI : MonoBehaviour {
         }
 
         // Ends the game whether seen or not; GameOver runs its body once.
-        if (dist1 <= 5)// if he gets too close
+        if (distance <= 5)// if he gets too close
         {
             if (!gameover.isPlaying)
             {
